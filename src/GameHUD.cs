@@ -80,9 +80,9 @@ public class GameHUD : MonoBehaviour
 		if (oxygenPercentage > 100) {
 			oxygenPercentage = 100f;
 		}
-		int particalOxygen = (int)oxygenPercentage;
+		int oxygenDisplayValue = (int)oxygenPercentage;
 
-		oxygenLabel.text = particalOxygen.ToString() + "%";
+		oxygenLabel.text = oxygenDisplayValue.ToString() + "%";
 	}
 
 	private void updateHealth () {
