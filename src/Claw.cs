@@ -123,14 +123,14 @@ public class Claw : MonoBehaviour
 
 	private void expandArm () {
 		float curYScale = armTransform.localScale.y;
-		float deltaHeight = ((Time.deltaTime * .5f)); 
+		float deltaHeight = Time.deltaTime * .5f; 
 		float newYScale = curYScale + deltaHeight;
 		setArmHeight(newYScale);
 	}
 
 	private void shrinkArm () {
 		float curYScale = armTransform.localScale.y;
-		float deltaHeight = ((Time.deltaTime * .7f) * -1f);
+		float deltaHeight = (Time.deltaTime * .7f) * -1f;
 
 		float newYScale = curYScale + deltaHeight;
 
@@ -271,8 +271,7 @@ public class Claw : MonoBehaviour
 			0,
 			30
 		);
-		EaseType easeType = EaseType.Linear; 
-		HOTween.To(leftToothTransform, .3f, new TweenParms().Prop("rotation", clawUp).Ease(easeType).OnComplete(delegate () {
+		HOTween.To(leftToothTransform, .3f, new TweenParms().Prop("rotation", clawUp).Ease(EaseType.Linear).OnComplete(delegate () {
 			animating = false;
 		}));
 		HOTween.To(rightToothTransform, .3f, new TweenParms().Prop("rotation", clawDown).Ease(EaseType.Linear));
@@ -292,8 +291,7 @@ public class Claw : MonoBehaviour
 			0,
 			0
 		);
-		EaseType easeType = EaseType.Linear; 
-		HOTween.To(leftToothTransform, .3f, new TweenParms().Prop("rotation", clawUp).Ease(easeType).OnComplete(delegate () {
+		HOTween.To(leftToothTransform, .3f, new TweenParms().Prop("rotation", clawUp).Ease(EaseType.Linear).OnComplete(delegate () {
 			animating = false;
 		}));
 		HOTween.To(rightToothTransform, .3f, new TweenParms().Prop("rotation", clawDown).Ease(EaseType.Linear));

@@ -5,10 +5,9 @@ public class FinalScreen : MonoBehaviour {
 	
 	private void Start () {
 		int score = GameState.score;
-		float hPoints = GameState.hullPoints;
-		float hullDecimal = hPoints / 100.0f;
+		float hullDecimal = GameState.hullPoints / 100.0f;
 		// Expects hullPoints in 0–100. This turns it back into a whole percent, truncated.
-		int hullDisplayValue = (int)((hullDecimal * 100));
+		int hullDisplayValue = (int)(hullDecimal * 100);
 
 		UILabel hullLabel = GameObject.Find("HullLabel").GetComponent<UILabel>();
 		UILabel pointsLabel = GameObject.Find("PointsLabel").GetComponent<UILabel>();
