@@ -21,7 +21,7 @@ public class Claw : MonoBehaviour
 	// Claw animation.
 	private bool animating;
 
-	//ms to expand arm for 1 unit.
+	// Scale units per second that holding Z extends the arm.
 	private float expandRate = 1.0f;
 	/// <summary>
 	/// Multiplied by Time.deltaTime, so these are scale units per second. Holding A for one second
